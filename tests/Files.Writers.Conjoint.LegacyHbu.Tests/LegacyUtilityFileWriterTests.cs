@@ -73,6 +73,20 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyHbu.Tests
                     "A x Price", "B x Price", "A x Red", "A x Blue", "B x Red", "B x Blue"
                 },
                 File.ReadAllLines(_path));
+
+            // A continuous attribute is written like a part-worth, one parameter and label per level
+            model = new TestAttributeModel { new TestAttribute("Size", "S", "L"), new TestAttribute("Price", "$1", "$2", "$3") };
+            model.AttributeCodingMethods = new[] { AttributeCodingMethod.Continuous, AttributeCodingMethod.Linear };
+            model.Interactions = new[] { new TestInteraction { Attribute1 = 0, Attribute2 = 1 } };
+
+            using (var writer = new LegacyUtilityFileWriter(_path))
+            {
+                writer.WriteHeader(model, true);
+            }
+
+            Assert.Equal(
+                new[] { "2 1 6 1 1", "2 3", " 1 1", " 1 -1", "1 1 S", "1 2 L", "2 1 Price", "S x Price", "L x Price", "NONE" },
+                File.ReadAllLines(_path));
         }
 
         [Fact]

@@ -196,7 +196,8 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyHbu
             for (var i = 0; i < attributeModel.Count; i++)
             {
                 levelCounts[i] = attributeModel[i].Count;
-                codingMethods[i] = attributeModel.AttributeCodingMethods[i];
+                // This file has no continuous coding: continuous is written like a part-worth, one parameter and label per level
+                codingMethods[i] = attributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.Continuous ? AttributeCodingMethod.PartWorth : attributeModel.AttributeCodingMethods[i];
 
                 switch (attributeModel.AttributeCodingMethods[i])
                 {
@@ -227,7 +228,7 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyHbu
                 var interaction = attributeModel.Interactions[i];
                 interactions.Add(new[] { interaction.Attribute1, interaction.Attribute2 });
 
-                if (attributeModel.GetCodedParameterCount(interaction.Attribute1, VariableCodingMethod.Continuous, true) > 1 && attributeModel.GetCodedParameterCount(interaction.Attribute2, VariableCodingMethod.Continuous, true) > 1)
+                if (attributeModel.GetCodedParameterCount(interaction.Attribute1, VariableCodingMethod.Indicator, true) > 1 && attributeModel.GetCodedParameterCount(interaction.Attribute2, VariableCodingMethod.Indicator, true) > 1)
                 {
                     for (var l = 0; l < attributeModel[interaction.Attribute1].Count; l++)
                     {
@@ -237,14 +238,14 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyHbu
                         }
                     }
                 }
-                else if (attributeModel.GetCodedParameterCount(interaction.Attribute1, VariableCodingMethod.Continuous, true) > 1)
+                else if (attributeModel.GetCodedParameterCount(interaction.Attribute1, VariableCodingMethod.Indicator, true) > 1)
                 {
                     for (var l = 0; l < attributeModel[interaction.Attribute1].Count; l++)
                     {
                         parameterLabels.Add(attributeModel[interaction.Attribute1][l].Label + " x " + attributeModel[interaction.Attribute2].Label);
                     }
                 }
-                else if (attributeModel.GetCodedParameterCount(interaction.Attribute2, VariableCodingMethod.Continuous, true) > 1)
+                else if (attributeModel.GetCodedParameterCount(interaction.Attribute2, VariableCodingMethod.Indicator, true) > 1)
                 {
                     for (var l = 0; l < attributeModel[interaction.Attribute2].Count; l++)
                     {
