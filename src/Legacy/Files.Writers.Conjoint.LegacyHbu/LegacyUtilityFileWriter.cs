@@ -48,7 +48,7 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyHbu
                         break;
                     // Part-worth has one parameter per level
                     case AttributeCodingMethod.PartWorth:
-                        parameterCount += (levelCounts[i]);
+                        parameterCount += levelCounts[i];
                         break;
                     // Linear has one parameter in the design matrix
                     case AttributeCodingMethod.Linear:
@@ -279,8 +279,7 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyHbu
             var fitString = "-1";
             if (fit >= 0)
             {
-                var fitNumber = Convert.ToInt32(fit * 1000);
-                fitString = fitNumber.ToString();
+                fitString = Convert.ToInt32(fit * 1000).ToString();
             }
 
             _dataFile.Write("{0} {1} 0 {2} {3}", respId, fitString, utilities.Length, none ? -1 : 0);
