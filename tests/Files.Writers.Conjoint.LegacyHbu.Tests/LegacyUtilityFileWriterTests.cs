@@ -6,7 +6,7 @@ using Xunit;
 namespace BRASATEC.Files.Writers.Conjoint.LegacyHbu.Tests
 {
     /// <summary>
-    /// One test per job of <see cref="LegacyUtilityFileWriter"/>, each through a real temp file.
+    /// Tests of <see cref="LegacyUtilityFileWriter"/>, each through a real temp file.
     /// </summary>
     public class LegacyUtilityFileWriterTests : IDisposable
     {
